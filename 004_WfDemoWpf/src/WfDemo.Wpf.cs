@@ -16,6 +16,18 @@ namespace WfDemo.Wpf
         }
     }
 
+    public class OrdersEventArgs : EventArgs
+    {
+        //---------------------------------------------------------------------
+        public Order[] Orders { get; set; }
+
+        //---------------------------------------------------------------------
+        public OrdersEventArgs(Order[] orders)
+        {
+            this.Orders = orders;
+        }
+    }
+
     public class AppContext : IOrderProcessServiceCallback
     {
         //---------------------------------------------------------------------
