@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.ServiceModel;
+using System.ServiceModel.Channels;
 using System.ServiceModel.Web;
 using System.Threading;
 using System.Workflow.Activities;
@@ -18,6 +19,7 @@ namespace WfDemo.Core
     public class Program : IDisposable
     {
         public const string NetTcpAddress = "net.tcp://127.0.0.1:20002/WfDemo";
+        public const string PollingDuplexAddress = "http://127.0.0.1:20001/WfDemo";
         public const string PolicyAddress = "http://127.0.0.1:20001/";
 
         private static readonly TimeSpan InactiveClientsCheckInterval = TimeSpan.FromHours(1);
@@ -48,10 +50,15 @@ namespace WfDemo.Core
                 log.WriteLine(DateTime.Now + " Order " + e.Order.OrderId + (e.Order.IsOrderApproved ? " approved" : " refused") + " by " + e.Order.ManagerName);
 
             NetTcpBinding netTcpBinding = new NetTcpBinding(SecurityMode.None);
-            // Matches the clients' receive timeout, so an idle manager's session stays open.
+            // Both bindings match the clients' receive timeout, so an idle manager's session stays open.
             netTcpBinding.ReceiveTimeout = TimeSpan.FromHours(5);
             ServiceHost orderProcessHost = new ServiceHost(this.OrderProcessService);
             orderProcessHost.AddServiceEndpoint(typeof(IOrderProcessService), netTcpBinding, NetTcpAddress);
+            // The Silverlight client's binding, as its AppContext builds it.
+            CustomBinding pollingDuplexBinding = new CustomBinding(new PollingDuplexBindingElement(),
+                new BinaryMessageEncodingBindingElement(), new HttpTransportBindingElement());
+            pollingDuplexBinding.ReceiveTimeout = TimeSpan.FromHours(5);
+            orderProcessHost.AddServiceEndpoint(typeof(IOrderProcessService), pollingDuplexBinding, PollingDuplexAddress);
             _hosts.Add(orderProcessHost);
             _hosts.Add(new WebServiceHost(typeof(CrossDomainPolicyService), new Uri(PolicyAddress)));
             foreach (ServiceHost host in _hosts)

@@ -9,7 +9,8 @@ using Xunit;
 namespace WfDemo.Tests
 {
     /// <summary>
-    /// Runs when the "Server" collection's server is not, since the host binds the same ports.
+    /// Runs when the "Server" collection's server is not: the host binds the same ports, and the
+    /// Silverlight app here finds no server.
     /// </summary>
     public class HostTests
     {
@@ -43,6 +44,36 @@ namespace WfDemo.Tests
                     if (!host.HasExited)
                         host.Kill();
                 }
+            }
+        }
+
+        [Fact]
+        public void SilverlightAppReportsUnhandledExceptionAndGoesOn()
+        {
+            ProcessStartInfo startInfo = new ProcessStartInfo("mono", "WfDemo.Stubs.Silverlight.exe WfDemo.Silverlight.dll")
+            {
+                WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory,
+                UseShellExecute = false,
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true
+            };
+            using (Process host = Process.Start(startInfo))
+            {
+                host.StandardInput.WriteLine("type txtUsername alice");
+                host.StandardInput.WriteLine("type txtPassword 456");
+                host.StandardInput.WriteLine("click Login");
+                StringBuilder output = new StringBuilder();
+                string line;
+                while ((line = host.StandardOutput.ReadLine()) != null && !line.StartsWith("Eval: "))
+                    output.AppendLine(line);
+                host.StandardInput.WriteLine("show");
+                host.StandardInput.WriteLine("quit");
+                string afterward = host.StandardOutput.ReadToEnd();
+
+                Assert.True(host.WaitForExit(10000));
+                Assert.StartsWith("Eval: throw new Error(\"Unhandled Error in Silverlight Application ", line);
+                Assert.Contains("LoginControl.ServiceClient_LoginCompleted", afterward);
+                Assert.Contains("MainPage", afterward);
             }
         }
 

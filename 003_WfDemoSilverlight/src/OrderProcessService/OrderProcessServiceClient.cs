@@ -488,10 +488,12 @@ namespace WfDemo.Silverlight.OrderProcessService {
             base.InvokeAsync(this.onBeginCloseDelegate, null, this.onEndCloseDelegate, this.onCloseCompletedDelegate, userState);
         }
         
+#if SILVERLIGHT
         /// <remarks/>
         protected override IOrderProcessService CreateChannel() {
             return new OrderProcessServiceClientChannel(this);
         }
+#endif
         
         private class OrderProcessServiceClientCallback : IOrderProcessServiceCallback {
             

@@ -1,4 +1,184 @@
 namespace WfDemo.Silverlight.OrderProcessService {
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "3.0.0.0")]
+    [System.Runtime.Serialization.DataContractAttribute(Name="Order", Namespace="http://schemas.datacontract.org/2004/07/WfDemo.Core")]
+    public partial class Order : object {
+        
+        private System.Guid ClientLoginKeyField;
+        
+        private string ClientUsernameField;
+        
+        private bool IsOrderApprovedField;
+        
+        private string ManagerNameField;
+        
+        private System.Guid OrderIdField;
+        
+        private double PriceField;
+        
+        private string ProductIdField;
+        
+        private int QuantityField;
+        
+        private System.DateTime TimePlacedField;
+        
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public System.Guid ClientLoginKey {
+            get {
+                return this.ClientLoginKeyField;
+            }
+            set {
+                this.ClientLoginKeyField = value;
+            }
+        }
+        
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public string ClientUsername {
+            get {
+                return this.ClientUsernameField;
+            }
+            set {
+                this.ClientUsernameField = value;
+            }
+        }
+        
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public bool IsOrderApproved {
+            get {
+                return this.IsOrderApprovedField;
+            }
+            set {
+                this.IsOrderApprovedField = value;
+            }
+        }
+        
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public string ManagerName {
+            get {
+                return this.ManagerNameField;
+            }
+            set {
+                this.ManagerNameField = value;
+            }
+        }
+        
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public System.Guid OrderId {
+            get {
+                return this.OrderIdField;
+            }
+            set {
+                this.OrderIdField = value;
+            }
+        }
+        
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public double Price {
+            get {
+                return this.PriceField;
+            }
+            set {
+                this.PriceField = value;
+            }
+        }
+        
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public string ProductId {
+            get {
+                return this.ProductIdField;
+            }
+            set {
+                this.ProductIdField = value;
+            }
+        }
+        
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public int Quantity {
+            get {
+                return this.QuantityField;
+            }
+            set {
+                this.QuantityField = value;
+            }
+        }
+        
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public System.DateTime TimePlaced {
+            get {
+                return this.TimePlacedField;
+            }
+            set {
+                this.TimePlacedField = value;
+            }
+        }
+    }
+    
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "3.0.0.0")]
+    [System.Runtime.Serialization.DataContractAttribute(Name="LoginStatus", Namespace="http://schemas.datacontract.org/2004/07/WfDemo.Core")]
+    public partial class LoginStatus : object {
+        
+        private bool IsLoginSucceededField;
+        
+        private bool IsManagerField;
+        
+        private System.Nullable<System.Guid> LoginKeyField;
+        
+        private string PasswordField;
+        
+        private string UsernameField;
+        
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public bool IsLoginSucceeded {
+            get {
+                return this.IsLoginSucceededField;
+            }
+            set {
+                this.IsLoginSucceededField = value;
+            }
+        }
+        
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public bool IsManager {
+            get {
+                return this.IsManagerField;
+            }
+            set {
+                this.IsManagerField = value;
+            }
+        }
+        
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public System.Nullable<System.Guid> LoginKey {
+            get {
+                return this.LoginKeyField;
+            }
+            set {
+                this.LoginKeyField = value;
+            }
+        }
+        
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public string Password {
+            get {
+                return this.PasswordField;
+            }
+            set {
+                this.PasswordField = value;
+            }
+        }
+        
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public string Username {
+            get {
+                return this.UsernameField;
+            }
+            set {
+                this.UsernameField = value;
+            }
+        }
+    }
+    
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "3.0.0.0")]
     [System.ServiceModel.ServiceContractAttribute(ConfigurationName="OrderProcessService.IOrderProcessService", CallbackContract=typeof(IOrderProcessServiceCallback))]
     public interface IOrderProcessService {
@@ -43,6 +223,40 @@ namespace WfDemo.Silverlight.OrderProcessService {
         
         [System.ServiceModel.OperationContractAttribute(IsOneWay=true, Action="http://tempuri.org/IOrderProcessService/NotifyOrderRequestReceptionToClient")]
         void NotifyOrderRequestReceptionToClient(bool isOrderRequestReceived);
+    }
+    
+    public class LoginCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
+        
+        private object[] results;
+        
+        public LoginCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
+                base(exception, cancelled, userState) {
+            this.results = results;
+        }
+        
+        public WfDemo.Silverlight.OrderProcessService.LoginStatus Result {
+            get {
+                this.RaiseExceptionIfNecessary();
+                return ((WfDemo.Silverlight.OrderProcessService.LoginStatus)(this.results[0]));
+            }
+        }
+    }
+    
+    public class GetUnprocessedOrdersCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
+        
+        private object[] results;
+        
+        public GetUnprocessedOrdersCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
+                base(exception, cancelled, userState) {
+            this.results = results;
+        }
+        
+        public System.Collections.ObjectModel.ObservableCollection<WfDemo.Silverlight.OrderProcessService.Order> Result {
+            get {
+                this.RaiseExceptionIfNecessary();
+                return ((System.Collections.ObjectModel.ObservableCollection<WfDemo.Silverlight.OrderProcessService.Order>)(this.results[0]));
+            }
+        }
     }
     
     public class NotifyNewOrderToManagersReceivedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
