@@ -18,9 +18,9 @@ namespace WfDemo.Core
     /// </summary>
     public class Program : IDisposable
     {
-        public const string NetTcpAddress = "net.tcp://127.0.0.1:20002/WfDemo";
-        public const string PollingDuplexAddress = "http://127.0.0.1:20001/WfDemo";
-        public const string PolicyAddress = "http://127.0.0.1:20001/";
+        private const string NetTcpAddress = "net.tcp://127.0.0.1:20002/WfDemo";
+        private const string PollingDuplexAddress = "http://127.0.0.1:20001/WfDemo";
+        private const string PolicyAddress = "http://127.0.0.1:20001/";
 
         private static readonly TimeSpan InactiveClientsCheckInterval = TimeSpan.FromHours(1);
 
