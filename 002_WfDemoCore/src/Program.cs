@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
+using System.ServiceModel.Description;
 using System.ServiceModel.Web;
 using System.Threading;
 using System.Workflow.Activities;
@@ -59,6 +60,12 @@ namespace WfDemo.Core
                 new BinaryMessageEncodingBindingElement(), new HttpTransportBindingElement());
             pollingDuplexBinding.ReceiveTimeout = TimeSpan.FromHours(5);
             orderProcessHost.AddServiceEndpoint(typeof(IOrderProcessService), pollingDuplexBinding, PollingDuplexAddress);
+            // .NET 4's throttle: Mono's defaults let no more than ten sessions into an endpoint.
+            orderProcessHost.Description.Behaviors.Add(new ServiceThrottlingBehavior
+            {
+                MaxConcurrentSessions = 100 * Environment.ProcessorCount,
+                MaxConcurrentCalls = 16 * Environment.ProcessorCount
+            });
             _hosts.Add(orderProcessHost);
             _hosts.Add(new WebServiceHost(typeof(CrossDomainPolicyService), new Uri(PolicyAddress)));
             foreach (ServiceHost host in _hosts)

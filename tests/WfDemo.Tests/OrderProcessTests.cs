@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Linq;
 using System.Net.Http;
+using System.ServiceModel;
 using System.Threading;
 using System.Threading.Tasks;
 using WfDemo.Wpf;
@@ -78,6 +80,33 @@ namespace WfDemo.Tests
             Assert.NotEqual(client.LoginKey, manager.LoginKey);
             _context.ServiceClient.Logout(client.LoginKey.Value);
             _context.ServiceClient.Logout(manager.LoginKey.Value);
+        }
+
+        [Fact]
+        public async Task ElevenProgramsLoggedInAtOnceAreAllAnswered()
+        {
+            List<OrderProcessServiceClient> clients = Enumerable.Range(0, 11).Select(i =>
+            {
+                NetTcpBinding binding = new NetTcpBinding("NetTcpBinding_IOrderProcessService");
+                return new OrderProcessServiceClient(new InstanceContext(_context), binding, new EndpointAddress("net.tcp://127.0.0.1:20002/WfDemo"));
+            }).ToList();
+            try
+            {
+                // Mono's net.tcp Open ignores OpenTimeout, so a refused session would wait forever;
+                // the host takes about 1.5 s for each connection.
+                Task opened = Task.WhenAll(clients.Select(client => Task.Run(() => client.Open())));
+                Assert.True(await Task.WhenAny(opened, Task.Delay(TimeSpan.FromSeconds(60))) == opened, "Not every connection was opened");
+                foreach (OrderProcessServiceClient client in clients)
+                {
+                    LoginStatus status = client.Login("many", "123");
+                    Assert.True(status.IsLoginSucceeded);
+                    client.Logout(status.LoginKey.Value);
+                }
+            }
+            finally
+            {
+                clients.ForEach(client => client.Abort());
+            }
         }
 
         [Fact]
