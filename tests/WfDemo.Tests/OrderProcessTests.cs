@@ -85,11 +85,10 @@ namespace WfDemo.Tests
         [Fact]
         public async Task ElevenProgramsLoggedInAtOnceAreAllAnswered()
         {
-            List<OrderProcessServiceClient> clients = Enumerable.Range(0, 11).Select(i =>
-            {
-                NetTcpBinding binding = new NetTcpBinding("NetTcpBinding_IOrderProcessService");
-                return new OrderProcessServiceClient(new InstanceContext(_context), binding, new EndpointAddress("net.tcp://127.0.0.1:20002/WfDemo"));
-            }).ToList();
+            // Each client its own connection, with the binding and address that AppContext connects with.
+            List<OrderProcessServiceClient> clients = Enumerable.Range(0, 11)
+                .Select(i => new OrderProcessServiceClient(new InstanceContext(_context), _context.ServiceClient.Endpoint.Binding, _context.ServiceClient.Endpoint.Address))
+                .ToList();
             try
             {
                 // Mono's net.tcp Open ignores OpenTimeout, so a refused session would wait forever;
