@@ -33,6 +33,8 @@ namespace WfDemo.Silverlight
 
         public OrderProcessServiceClient ServiceClient { get; set; }
 
+        public event EventHandler ServiceClientCreated;
+
         public void CreateConnectionToService()
         {
             EndpointAddress address = new EndpointAddress("http://127.0.0.1:20001/WfDemo");
@@ -45,15 +47,18 @@ namespace WfDemo.Silverlight
             binding.ReceiveTimeout = TimeSpan.FromHours(5);
 
 
-            // Assigning a new client drops every handler attached to the previous one.
+            // Assigning a new client drops every handler attached to the previous one, so
+            // ServiceClientCreated tells the controls to attach theirs to the new one.
             ServiceClient = new OrderProcessServiceClient(binding, address);
+            if (ServiceClientCreated != null)
+                ServiceClientCreated(this, EventArgs.Empty);
             // Opening is asynchronous, so calls may be queued before the channel is open.
             ServiceClient.OpenAsync();
         }
 
         /// <summary>
-        /// Rebuilds the client only when it is missing or Closed; a Faulted client is left
-        /// unchanged.
+        /// Rebuilds the client when it is missing, Closed or Faulted; a Faulted client can't be
+        /// used again, so it is aborted first.
         /// </summary>
         public void CheckConnectionStatus()
         {
@@ -61,6 +66,11 @@ namespace WfDemo.Silverlight
                 CreateConnectionToService();
             else if (ServiceClient.State == CommunicationState.Closed)
                 CreateConnectionToService();
+            else if (ServiceClient.State == CommunicationState.Faulted)
+            {
+                ServiceClient.Abort();
+                CreateConnectionToService();
+            }
         }
 
         public LoginStatus LoginStatus { get; set; }

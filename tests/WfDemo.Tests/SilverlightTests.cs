@@ -87,6 +87,13 @@ namespace WfDemo.Tests
             login("alice", "456", ManagerStatus);
 
             waitForRow("SL-waiting");
+
+            // A closed client is rebuilt at the next login, and the controls' handlers move to it.
+            SilverlightAppContext.Current.ServiceClient.Abort();
+            login("carol", "123", "IsLoginSucceeded=True, IsManager=False");
+            Assert.DoesNotContain("row ", execute("show"));
+            login("alice", "456", ManagerStatus);
+            waitForRow("SL-waiting");
         }
 
         [Fact]

@@ -19,19 +19,30 @@ namespace WfDemo.Silverlight.Controls
         public event EventHandler LoginStatusChanged;
 
         /// <summary>
-        /// The handlers are attached to the shared client in the constructor; this detaches them so
-        /// they stop updating this control.
+        /// The handlers are attached to the shared client in the constructor and to each client that
+        /// replaces it; this detaches them so they stop updating this control.
         /// </summary>
         ~LoginControl()
         {
             AppContext.ServiceClient.LoginCompleted -= ServiceClient_LoginCompleted;
             AppContext.ServiceClient.LogoutCompleted -= ServiceClient_LogoutCompleted;
+            AppContext.ServiceClientCreated -= AppContext_ServiceClientCreated;
         }
 
         public LoginControl()
         {
             InitializeComponent();
 
+            AppContext.ServiceClient.LoginCompleted += ServiceClient_LoginCompleted;
+            AppContext.ServiceClient.LogoutCompleted += ServiceClient_LogoutCompleted;
+            AppContext.ServiceClientCreated += AppContext_ServiceClientCreated;
+        }
+
+        /// <summary>
+        /// Attaches the handlers to the client that CheckConnectionStatus built in place of the old one.
+        /// </summary>
+        private void AppContext_ServiceClientCreated(object sender, EventArgs e)
+        {
             AppContext.ServiceClient.LoginCompleted += ServiceClient_LoginCompleted;
             AppContext.ServiceClient.LogoutCompleted += ServiceClient_LogoutCompleted;
         }
@@ -58,8 +69,8 @@ namespace WfDemo.Silverlight.Controls
 
         private void btnLogin_Click(object sender, RoutedEventArgs e)
         {
-            // Reopens the client if it was closed; handlers attached to the old client do not move
-            // to a new one.
+            // Reopens the client if it was closed or faulted; ServiceClientCreated attaches the
+            // handlers to the new one.
             AppContext.CheckConnectionStatus();
             AppContext.ServiceClient.LoginAsync(txtUsername.Text.Trim(), txtPassword.Text.Trim());
         }

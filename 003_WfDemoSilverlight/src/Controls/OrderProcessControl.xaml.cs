@@ -39,6 +39,7 @@ namespace WfDemo.Silverlight.Controls
             AppContext.ServiceClient.GetUnprocessedOrdersCompleted -= ServiceClient_GetUnprocessedOrdersCompleted;
             AppContext.ServiceClient.NotifyNewOrderToManagersReceived -= ServiceClient_NotifyNewOrderToManagersReceived;
             AppContext.ServiceClient.NotifyUnprocessedOrdersToManagersReceived -= ServiceClient_NotifyUnprocessedOrdersToManagersReceived;
+            AppContext.ServiceClientCreated -= AppContext_ServiceClientCreated;
         }
 
         public OrderProcessControl()
@@ -48,9 +49,20 @@ namespace WfDemo.Silverlight.Controls
             AppContext.ServiceClient.GetUnprocessedOrdersCompleted += ServiceClient_GetUnprocessedOrdersCompleted;
             AppContext.ServiceClient.NotifyNewOrderToManagersReceived += ServiceClient_NotifyNewOrderToManagersReceived;
             AppContext.ServiceClient.NotifyUnprocessedOrdersToManagersReceived += ServiceClient_NotifyUnprocessedOrdersToManagersReceived;
+            AppContext.ServiceClientCreated += AppContext_ServiceClientCreated;
 
             // The new-order banner stays hidden until the service pushes a new order.
             spNewOrder.Visibility = Visibility.Collapsed;
+        }
+
+        /// <summary>
+        /// Attaches the handlers to the client that CheckConnectionStatus built in place of the old one.
+        /// </summary>
+        private void AppContext_ServiceClientCreated(object sender, EventArgs e)
+        {
+            AppContext.ServiceClient.GetUnprocessedOrdersCompleted += ServiceClient_GetUnprocessedOrdersCompleted;
+            AppContext.ServiceClient.NotifyNewOrderToManagersReceived += ServiceClient_NotifyNewOrderToManagersReceived;
+            AppContext.ServiceClient.NotifyUnprocessedOrdersToManagersReceived += ServiceClient_NotifyUnprocessedOrdersToManagersReceived;
         }
 
         /// <summary>
