@@ -90,9 +90,10 @@ namespace WfDemo.Wpf
             {
                 if (this.ServiceClient.State == System.ServiceModel.CommunicationState.Faulted)
                 {
-                    // A faulted WCF channel cannot be reused, so a new client replaces it; any
-                    // handlers on the old client are not carried over, and callers keep reaching
-                    // it through ServiceClient.
+                    // A faulted WCF channel cannot be reused, so it is aborted to release its
+                    // channel and a new client replaces it; any handlers on the old client are not
+                    // carried over, and callers keep reaching it through ServiceClient.
+                    this.ServiceClient.Abort();
                     this.CreateConnectionToService();
                 }
             }
