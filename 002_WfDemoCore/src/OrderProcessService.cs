@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.ServiceModel;
 using System.Threading;
+using WfDemo.Core.Properties;
 
 namespace WfDemo.Core
 {
@@ -239,12 +240,12 @@ namespace WfDemo.Core
         {
             OrderProcessClientEntry client;
             Guid? loginKey = null;
-            if (password == "123")
+            if (password == Settings.Default.ClientPassword)
             {
                 client = register(username, password, false);
                 loginKey = client.LoginKey;
             }
-            else if (password == "456")
+            else if (password == Settings.Default.ManagerPassword)
             {
                 client = register(username, password, true);
                 loginKey = client.LoginKey;
@@ -255,7 +256,7 @@ namespace WfDemo.Core
                 Password = password,
                 LoginKey = loginKey,
                 IsLoginSucceeded = loginKey.HasValue,
-                IsManager = (password == "456")
+                IsManager = (password == Settings.Default.ManagerPassword)
             };
             return loginStatus;
         }
@@ -333,7 +334,17 @@ namespace WfDemo.Core
         public List<Order> GetUnprocessedOrders(Guid loginKey)
         {
             if (getManagers().Select(m => m.LoginKey).Contains(loginKey))
-                return UnprocessedOrders.Values.ToList();
+            {
+                _unprocessedOrdersLock.EnterReadLock();
+                try
+                {
+                    return UnprocessedOrders.Values.ToList();
+                }
+                finally
+                {
+                    _unprocessedOrdersLock.ExitReadLock();
+                }
+            }
             return new List<Order>();
         }
     }

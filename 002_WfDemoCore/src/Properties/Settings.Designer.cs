@@ -13,5 +13,23 @@ namespace WfDemo.Core.Properties {
                 return defaultInstance;
             }
         }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("123")]
+        public string ClientPassword {
+            get {
+                return ((string)(this["ClientPassword"]));
+            }
+        }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("456")]
+        public string ManagerPassword {
+            get {
+                return ((string)(this["ManagerPassword"]));
+            }
+        }
     }
 }
