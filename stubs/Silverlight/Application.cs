@@ -1,5 +1,5 @@
 // Stand-in for the Silverlight runtime's System.Windows: Application and what an app's startup and
-// XAML loading use. Nothing is drawn; controls are plain objects.
+// XAML loading use, and MessageBox, which prints its text. Nothing is drawn; controls are plain objects.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -46,6 +46,14 @@ namespace System.Windows
 
     public class ResourceDictionary : Dictionary<object, object>
     {
+    }
+
+    public static class MessageBox
+    {
+        public static void Show(string messageText)
+        {
+            Console.WriteLine("MessageBox: " + messageText);
+        }
     }
 
     public class Deployment

@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Linq;
 using System.Text;
 using Mono.Unix.Native;
 using WfDemo.Wpf;
@@ -9,21 +10,14 @@ using Xunit;
 namespace WfDemo.Tests
 {
     /// <summary>
-    /// Runs when the "Server" collection's server is not: the host binds the same ports, and the
-    /// Silverlight app here finds no server.
+    /// Runs when the "Server" collection's server is not: the host started here binds the same ports.
     /// </summary>
     public class HostTests
     {
         [Fact]
         public void ServerHostRunsUntilInterrupted()
         {
-            ProcessStartInfo startInfo = new ProcessStartInfo("mono", "WfDemo.Core.exe")
-            {
-                WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory,
-                UseShellExecute = false,
-                RedirectStandardOutput = true
-            };
-            using (Process host = Process.Start(startInfo))
+            using (Process host = start("WfDemo.Core.exe"))
             {
                 try
                 {
@@ -48,33 +42,65 @@ namespace WfDemo.Tests
         }
 
         [Fact]
-        public void SilverlightAppReportsUnhandledExceptionAndGoesOn()
+        public void SilverlightAppShowsFailedCallsAndGoesOn()
         {
-            ProcessStartInfo startInfo = new ProcessStartInfo("mono", "WfDemo.Stubs.Silverlight.exe WfDemo.Silverlight.dll")
+            using (Process server = start("WfDemo.Core.exe"))
+            {
+                readUntil(server, "Press Ctrl+C to stop.");
+                Process app = start("WfDemo.Stubs.Silverlight.exe WfDemo.Silverlight.dll");
+                try
+                {
+                    app.StandardInput.WriteLine("type txtUsername alice");
+                    app.StandardInput.WriteLine("type txtPassword 456");
+                    app.StandardInput.WriteLine("click Login");
+                    ServerFixture.WaitUntil(() => showLoginStatus(app).Contains("IsLoginSucceeded=True, IsManager=True"), "the manager's login");
+                    Syscall.kill(server.Id, Signum.SIGINT);
+                    Assert.True(server.WaitForExit(10000));
+
+                    // With the server gone, a failed call is shown to the user, not thrown.
+                    app.StandardInput.WriteLine("click Refresh");
+                    Assert.StartsWith("MessageBox: ", readUntil(app, "MessageBox: ", "Eval: "));
+                    app.StandardInput.WriteLine("click Login");
+                    Assert.StartsWith("MessageBox: ", readUntil(app, "MessageBox: ", "Eval: "));
+                    Assert.Contains("IsLoginSucceeded=True, IsManager=True", showLoginStatus(app));
+                }
+                finally
+                {
+                    foreach (Process process in new[] { server, app })
+                        if (!process.HasExited)
+                            process.Kill();
+                    app.Dispose();
+                }
+            }
+        }
+
+        private static Process start(string arguments)
+        {
+            return Process.Start(new ProcessStartInfo("mono", arguments)
             {
                 WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory,
                 UseShellExecute = false,
                 RedirectStandardInput = true,
                 RedirectStandardOutput = true
-            };
-            using (Process host = Process.Start(startInfo))
-            {
-                host.StandardInput.WriteLine("type txtUsername alice");
-                host.StandardInput.WriteLine("type txtPassword 456");
-                host.StandardInput.WriteLine("click Login");
-                StringBuilder output = new StringBuilder();
-                string line;
-                while ((line = host.StandardOutput.ReadLine()) != null && !line.StartsWith("Eval: "))
-                    output.AppendLine(line);
-                host.StandardInput.WriteLine("show");
-                host.StandardInput.WriteLine("quit");
-                string afterward = host.StandardOutput.ReadToEnd();
+            });
+        }
 
-                Assert.True(host.WaitForExit(10000));
-                Assert.StartsWith("Eval: throw new Error(\"Unhandled Error in Silverlight Application ", line);
-                Assert.Contains("LoginControl.ServiceClient_LoginCompleted", afterward);
-                Assert.Contains("MainPage", afterward);
+        /// <summary>
+        /// Reads the process's output up to the first line that starts with one of the prefixes.
+        /// </summary>
+        private static string readUntil(Process process, params string[] prefixes)
+        {
+            string line;
+            while ((line = process.StandardOutput.ReadLine()) != null && !prefixes.Any(prefix => line.Trim().StartsWith(prefix)))
+            {
             }
+            return line;
+        }
+
+        private static string showLoginStatus(Process app)
+        {
+            app.StandardInput.WriteLine("show");
+            return readUntil(app, "TextBox txtLoginStatus");
         }
 
         [Fact]

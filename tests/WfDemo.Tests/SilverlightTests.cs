@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Concurrent;
+using System.IO;
 using System.Linq;
 using System.ServiceModel;
 using System.Text.RegularExpressions;
 using System.Threading;
+using System.Windows;
 using WfDemo.Silverlight;
 using WfDemo.Stubs.Silverlight;
 using Xunit;
@@ -159,6 +161,28 @@ namespace WfDemo.Tests
 
                 Assert.DoesNotContain("row ", execute("show"));
             }
+        }
+
+        [Fact]
+        public void UnhandledExceptionIsReportedToThePageAndAppGoesOn()
+        {
+            execute("show");
+            TextWriter console = Console.Out;
+            StringWriter output = new StringWriter();
+            TextWriter synchronizedOutput = TextWriter.Synchronized(output);
+            Console.SetOut(synchronizedOutput);
+            try
+            {
+                Deployment.Current.Dispatcher.BeginInvoke(() => { throw new InvalidOperationException("Order \"P9\" lost"); });
+                ServerFixture.WaitUntil(() => { lock (synchronizedOutput) { return output.ToString().Contains("Eval: "); } }, "the report to the page");
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+
+            Assert.Contains("Eval: throw new Error(\"Unhandled Error in Silverlight Application Order 'P9' lost", output.ToString());
+            Assert.StartsWith("MainPage", execute("show"));
         }
 
         [Fact]

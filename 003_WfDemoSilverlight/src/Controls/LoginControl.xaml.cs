@@ -59,6 +59,12 @@ namespace WfDemo.Silverlight.Controls
 
         private void ServiceClient_LoginCompleted(object sender, LoginCompletedEventArgs e)
         {
+            // A call that failed has no result: the failure is shown and the shared status stays.
+            if (e.Error != null)
+            {
+                MessageBox.Show(e.Error.Message);
+                return;
+            }
             // Replaces the shared status even when the login failed, so a failed attempt also ends
             // a previous session.
             AppContext.LoginStatus = e.Result;            

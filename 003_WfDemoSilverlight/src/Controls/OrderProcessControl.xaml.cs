@@ -82,9 +82,15 @@ namespace WfDemo.Silverlight.Controls
             tbNewOrder.Text = AppUtilities.GetOrderTextInSingleLine(e.order);
         }
 
+        /// <summary>
+        /// A call that failed has no result: the failure is shown and the grid stays as it is.
+        /// </summary>
         private void ServiceClient_GetUnprocessedOrdersCompleted(object sender, GetUnprocessedOrdersCompletedEventArgs e)
         {
-            Orders = e.Result;
+            if (e.Error != null)
+                MessageBox.Show(e.Error.Message);
+            else
+                Orders = e.Result;
         }
 
         private void btnRefresh_Click(object sender, RoutedEventArgs e)
