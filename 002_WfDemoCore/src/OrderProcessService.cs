@@ -203,6 +203,8 @@ namespace WfDemo.Core
                     }
                 }
             }
+            else
+                sendUnprocessedOrderListToAllManagers();
             if (OnOrderProcessCompleted != null)
                 OnOrderProcessCompleted(this, e);
         }

@@ -145,7 +145,13 @@ namespace WfDemo.Tests
             Assert.False(isUnprocessed(refused.OrderId));
             ServerFixture.WaitUntil(() => _orderLists.Any(l => !l.Any(o => o.OrderId == approved.OrderId || o.OrderId == refused.OrderId)), "a list without both");
             Assert.Contains("Order " + refused.OrderId + " refused by manager", _server.Log);
+
+            // The managers get the list without the order also when its client has logged out.
+            Order left = placeOrder(clientKey, "P-left");
             _context.ServiceClient.Logout(clientKey);
+            int pushedLists = _orderLists.Count;
+            _context.ServiceClient.ProcessOrder(_managerKey, left.OrderId, true);
+            ServerFixture.WaitUntil(() => _orderLists.Skip(pushedLists).Any(l => !l.Any(o => o.OrderId == left.OrderId)), "a list without the logged-out client's order");
         }
 
         [Fact]
