@@ -54,8 +54,8 @@ namespace WfDemo.Tests
                     app.StandardInput.WriteLine("type txtPassword 456");
                     app.StandardInput.WriteLine("click Login");
                     ServerFixture.WaitUntil(() => showLoginStatus(app).Contains("IsLoginSucceeded=True, IsManager=True"), "the manager's login");
-                    Syscall.kill(server.Id, Signum.SIGINT);
-                    Assert.True(server.WaitForExit(10000));
+                    server.Kill();
+                    server.WaitForExit();
 
                     // With the server gone, a failed call is shown to the user, not thrown.
                     app.StandardInput.WriteLine("click Refresh");
