@@ -13,10 +13,10 @@ namespace WfDemo.Core
         public DateTime TimeCreated { get; set; }
         public TimeSpan TimeSinceCreated { get { return DateTime.Now - TimeCreated; } }
 
-        public OrderProcessClientEntry(IOrderProcessCallback clientChannel, Guid clientId, bool isManager, string username, string password)
+        public OrderProcessClientEntry(IOrderProcessCallback clientChannel, Guid loginKey, bool isManager, string username, string password)
         {
             this.ClientChannel = clientChannel;
-            this.LoginKey = clientId;
+            this.LoginKey = loginKey;
             this.IsManager = isManager;
             this.Username = username;
             this.Password = password;

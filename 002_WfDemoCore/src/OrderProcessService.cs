@@ -107,9 +107,9 @@ namespace WfDemo.Core
             finally { _clientRegistryLock.ExitReadLock(); }
             if (keysToRemove.Count > 0)
             {
-                foreach (Guid d in keysToRemove)
+                foreach (Guid loginKey in keysToRemove)
                 {
-                    removeClientEntry(d);
+                    removeClientEntry(loginKey);
                 }
             }
         }

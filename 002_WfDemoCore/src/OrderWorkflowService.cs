@@ -51,7 +51,7 @@ namespace WfDemo.Core
                 OnOrderProcessResultGenerated(this, new OrderArgs(order.OrderId, order));
         }
 
-        private string creatOrderProcessResultText(Order order)
+        private string createOrderProcessResultText(Order order)
         {
             StringBuilder message = new StringBuilder();
             message.AppendLine(DateTime.Now.ToString());

@@ -29,7 +29,7 @@ namespace WfDemo.Wpf.Example
 
             if (context.LoginStatus.IsManager)
             {
-                context.OnNewOrderPlaced += (sender, e) => Console.WriteLine("New order: " + AppUtilities.GetOrderText2(e.Order));
+                context.OnNewOrderPlaced += (sender, e) => Console.WriteLine("New order: " + AppUtilities.GetOrderTextInSingleLine(e.Order));
                 context.OnUnprocessedOrdersRetrieved += (sender, e) => printOrders(e.Orders);
                 printOrders(context.ServiceClient.GetUnprocessedOrders(loginKey));
                 Thread.Sleep(Timeout.Infinite);
@@ -64,7 +64,7 @@ namespace WfDemo.Wpf.Example
         {
             Console.WriteLine("Unprocessed orders:");
             foreach (Order order in orders)
-                Console.WriteLine("  " + AppUtilities.GetOrderText2(order));
+                Console.WriteLine("  " + AppUtilities.GetOrderTextInSingleLine(order));
         }
     }
 }

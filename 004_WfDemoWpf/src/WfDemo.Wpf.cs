@@ -179,7 +179,7 @@ namespace WfDemo.Wpf
         /// <summary>
         /// Single-line form of GetOrderText, e.g. "… &gt; Product[7] 2 x $3.50  placed by bob".
         /// </summary>
-        public static string GetOrderText2(Order order)
+        public static string GetOrderTextInSingleLine(Order order)
         {
             var sb = new System.Text.StringBuilder();
             sb.Append(System.DateTime.Now.ToString() + " > ");

@@ -108,7 +108,7 @@ namespace WfDemo.Tests
         {
             Order order = new Order { ProductId = "P7", Quantity = 2, Price = 3.5, ClientUsername = "bob" };
             string text = AppUtilities.GetOrderText(order);
-            string singleLine = AppUtilities.GetOrderText2(order);
+            string singleLine = AppUtilities.GetOrderTextInSingleLine(order);
 
             Assert.EndsWith("Product Id = P7, Quantity = 2, Price = 3.50" + Environment.NewLine + "Client = bob" + Environment.NewLine, text);
             Assert.EndsWith(" > Product[P7] 2 x $3.50  placed by bob", singleLine);
@@ -116,7 +116,7 @@ namespace WfDemo.Tests
             order.ManagerName = "mike";
             order.IsOrderApproved = false;
             Assert.EndsWith("Client = bob" + Environment.NewLine + "Result = Refused by mike", AppUtilities.GetOrderText(order));
-            Assert.EndsWith("placed by bob  Refused by mike", AppUtilities.GetOrderText2(order));
+            Assert.EndsWith("placed by bob  Refused by mike", AppUtilities.GetOrderTextInSingleLine(order));
         }
     }
 }
