@@ -240,19 +240,12 @@ namespace WfDemo.Core
 
         public LoginStatus Login(string username, string password)
         {
-            OrderProcessClientEntry client;
             Guid? loginKey = null;
             if (password == Settings.Default.ClientPassword)
-            {
-                client = register(username, password, false);
-                loginKey = client.LoginKey;
-            }
+                loginKey = register(username, password, false).LoginKey;
             else if (password == Settings.Default.ManagerPassword)
-            {
-                client = register(username, password, true);
-                loginKey = client.LoginKey;
-            }
-            LoginStatus loginStatus = new LoginStatus
+                loginKey = register(username, password, true).LoginKey;
+            return new LoginStatus
             {
                 Username = username,
                 Password = password,
@@ -260,7 +253,6 @@ namespace WfDemo.Core
                 IsLoginSucceeded = loginKey.HasValue,
                 IsManager = (password == Settings.Default.ManagerPassword)
             };
-            return loginStatus;
         }
 
         public void Logout(Guid loginKey)

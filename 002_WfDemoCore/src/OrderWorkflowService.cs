@@ -26,17 +26,15 @@ namespace WfDemo.Core
             order.OrderId = order.WorkflowInstanceId = wfi.InstanceId;
             wfi.Start();
 
-            OrderArgs oa = new OrderArgs(order.WorkflowInstanceId, order);
             if (OnOrderPlaced != null)
-                OnOrderPlaced(null, oa);
+                OnOrderPlaced(null, new OrderArgs(order.WorkflowInstanceId, order));
             return order;
         }
 
         public void ProcessOrder(Guid orderId, bool isApproved, string managerName)
         {
-            ManagerOperationRequestArgs ma = new ManagerOperationRequestArgs(orderId, isApproved, managerName);
             if (OnManagerOperationRequested != null)
-                OnManagerOperationRequested(null, ma);
+                OnManagerOperationRequested(null, new ManagerOperationRequestArgs(orderId, isApproved, managerName));
         }
 
         public void RequestProcess(Order order)
