@@ -21,9 +21,9 @@ namespace WfDemo.Tests
         [Fact]
         public async Task DefaultPageHoldsFormScriptManagerAndSilverlightObject()
         {
-            string webFolder = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../001_WfDemoWeb"));
-            using (Process fastCgi = start("fastcgi-mono-server4", "/applications=/:" + Path.Combine(webFolder, "src") + " /socket=tcp:127.0.0.1:9000"))
-            using (Process nginx = start("nginx", "-p " + webFolder + "/ -c nginx.conf"))
+            string repositoryFolder = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../.."));
+            using (Process fastCgi = start("fastcgi-mono-server4", "/applications=/:" + Path.Combine(repositoryFolder, "WfDemo.Web") + " /socket=tcp:127.0.0.1:9000"))
+            using (Process nginx = start("nginx", "-p " + repositoryFolder + "/ -c nginx.conf"))
             using (HttpClient http = new HttpClient())
             {
                 try
