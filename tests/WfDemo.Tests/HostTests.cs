@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.Linq;
 using System.Text;
+using System.Threading.Tasks;
 using Mono.Unix.Native;
 using WfDemo.Wpf;
 using WfDemo.Wpf.OrderProcessService;
@@ -23,7 +24,7 @@ namespace WfDemo.Tests
                 {
                     StringBuilder started = new StringBuilder();
                     string line;
-                    while ((line = host.StandardOutput.ReadLine()) != null && line != "Press Ctrl+C to stop.")
+                    while ((line = readLine(host)) != null && line != "Press Ctrl+C to stop.")
                         started.AppendLine(line);
 
                     Syscall.kill(host.Id, Signum.SIGINT);
@@ -54,8 +55,10 @@ namespace WfDemo.Tests
                     app.StandardInput.WriteLine("type txtPassword 456");
                     app.StandardInput.WriteLine("click Login");
                     ServerFixture.WaitUntil(() => showLoginStatus(app).Contains("IsLoginSucceeded=True, IsManager=True"), "the manager's login");
+                    // The login's load of the unprocessed orders is let finish before the server goes.
+                    ServerFixture.Settle();
                     server.Kill();
-                    server.WaitForExit();
+                    Assert.True(server.WaitForExit(10000));
 
                     // With the server gone, a failed call is shown to the user, not thrown.
                     app.StandardInput.WriteLine("click Refresh");
@@ -86,12 +89,23 @@ namespace WfDemo.Tests
         }
 
         /// <summary>
+        /// The process's next line of output, or null at its end; fails if none comes within 20 seconds.
+        /// </summary>
+        private static string readLine(Process process)
+        {
+            Task<string> line = process.StandardOutput.ReadLineAsync();
+            if (!line.Wait(TimeSpan.FromSeconds(20)))
+                throw new TimeoutException("Timed out waiting for the output of mono " + process.StartInfo.Arguments);
+            return line.Result;
+        }
+
+        /// <summary>
         /// Reads the process's output up to the first line that starts with one of the prefixes.
         /// </summary>
         private static string readUntil(Process process, params string[] prefixes)
         {
             string line;
-            while ((line = process.StandardOutput.ReadLine()) != null && !prefixes.Any(prefix => line.Trim().StartsWith(prefix)))
+            while ((line = readLine(process)) != null && !prefixes.Any(prefix => line.Trim().StartsWith(prefix)))
             {
             }
             return line;

@@ -45,6 +45,16 @@ namespace WfDemo.Tests
                 Thread.Sleep(20);
             }
         }
+
+        /// <summary>
+        /// A call that a client of Mono's starts while another of its calls is pending can lose its
+        /// reply or never end (its proxy lets all calls share one wait), so the round trips that a
+        /// click starts are let finish first.
+        /// </summary>
+        public static void Settle()
+        {
+            Thread.Sleep(500);
+        }
     }
 
     [CollectionDefinition("Server")]

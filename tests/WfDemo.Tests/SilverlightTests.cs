@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.ServiceModel;
 using System.Text.RegularExpressions;
-using System.Threading;
 using System.Windows;
 using WfDemo.Silverlight;
 using WfDemo.Stubs.Silverlight;
@@ -46,15 +45,6 @@ namespace WfDemo.Tests
             return shown;
         }
 
-        /// <summary>
-        /// Mono's duplex client can lose a reply when one request starts while another's reply is
-        /// being handled, so the round trips that a click starts are let finish first.
-        /// </summary>
-        private static void settle()
-        {
-            Thread.Sleep(500);
-        }
-
         private static void login(string username, string password, string expectedStatus)
         {
             execute("type txtLoginStatus");
@@ -62,7 +52,7 @@ namespace WfDemo.Tests
             execute("type txtPassword " + password);
             execute("click btnLogin");
             waitForShow(s => s.Contains("txtLoginStatus Text=\"" + expectedStatus + "\""), "the status " + expectedStatus);
-            settle();
+            ServerFixture.Settle();
         }
 
         private static string waitForRow(string productId)
@@ -70,11 +60,26 @@ namespace WfDemo.Tests
             return waitForShow(s => s.Contains("ProductId=" + productId + ","), "the row of " + productId);
         }
 
+        /// <summary>
+        /// PlaceOrder is one-way, so the server's notice of reception is waited for: it comes once the
+        /// order is in the unprocessed list and that list has been pushed to the managers.
+        /// </summary>
         private Guid placeOrder(string productId)
         {
-            Guid clientKey = _client.ServiceClient.Login("bob", "123").LoginKey.Value;
-            _client.ServiceClient.PlaceOrder(clientKey, new WpfOrder { ProductId = productId, Quantity = 2, Price = 3.5 });
-            return clientKey;
+            ConcurrentQueue<bool> receptions = new ConcurrentQueue<bool>();
+            EventHandler<WfDemo.Wpf.OrderRequestReceptionEventArgs> onReceived = (sender, e) => receptions.Enqueue(e.IsOrderRequestReceived);
+            _client.OnOrderRequestReceived += onReceived;
+            try
+            {
+                Guid clientKey = _client.ServiceClient.Login("bob", "123").LoginKey.Value;
+                _client.ServiceClient.PlaceOrder(clientKey, new WpfOrder { ProductId = productId, Quantity = 2, Price = 3.5 });
+                ServerFixture.WaitUntil(() => receptions.Contains(true), "the reception of " + productId);
+                return clientKey;
+            }
+            finally
+            {
+                _client.OnOrderRequestReceived -= onReceived;
+            }
         }
 
         [Fact]
@@ -110,7 +115,7 @@ namespace WfDemo.Tests
             Assert.Contains("StackPanel spNewOrder Visibility=Visible", shown);
 
             execute("click Refresh");
-            settle();
+            ServerFixture.Settle();
 
             Assert.Contains("StackPanel spNewOrder Visibility=Collapsed", execute("show"));
             waitForRow("SL-pushed");
