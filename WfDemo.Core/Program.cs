@@ -97,8 +97,8 @@ namespace WfDemo.Core
                     UnixSignal.WaitAny(stopSignals, 1000);
             }
             Console.WriteLine("Stopped.");
-            // Mono's own shutdown can hang or fail while it stops its pool threads, so Main ends the process itself.
-            Environment.Exit(0);
+            // Mono's own shutdown, Environment.Exit's as well, can hang or fail while it stops its pool threads.
+            Stdlib._Exit(0);
         }
     }
 }
